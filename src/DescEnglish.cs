@@ -1,0 +1,18 @@
+/*
+ * Sizes the attached English description text to one twentieth of screen height.
+ */
+using UnityEngine;
+
+public class DescEnglish : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		this.guiText.fontSize = Screen.height / 20;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+}
