@@ -105,11 +105,17 @@ namespace UnityEngine {
 			}
 		}
 
-		// Calls a script's method by name, public or private, as Unity does.
+		// Calls a script's method by name, public or private, as Unity does; as Unity does, what it
+		// throws is logged and the game goes on.
 		internal static void Send(MonoBehaviour b, string method, params object[] args) {
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null && !b.destroyed) {
-				m.Invoke(b, args);
+			try {
+				if (m != null && !b.destroyed) {
+					m.Invoke(b, args);
+				}
+			}
+			catch (TargetInvocationException e) {
+				log.Add("Error in " + b.GetType().Name + "." + method + ": " + e.InnerException.Message);
 			}
 		}
 	}
