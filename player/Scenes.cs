@@ -123,6 +123,11 @@ public static class Scenes {
 
 	// FlyingDiscCreater with the disc it throws, standing just in front of the camera.
 	static void Thrower() {
-		Obj("FlyingDiscCreater", 0f, 0f, 0f).AddComponent<FlyingDiscCreater>();
+		GameObject disc = Obj("FlyingDisc", 0f, 1f, 1f);
+		disc.tag = "FlyingDisc";
+		disc.AddComponent<Rigidbody>();
+		disc.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.1f, 0.3f);
+		disc.AddComponent<FlyingDisc>();
+		Obj("FlyingDiscCreater", 0f, 0f, 0f).AddComponent<FlyingDiscCreater>().flyingDisc = Engine.Prefab(disc).transform;
 	}
 }

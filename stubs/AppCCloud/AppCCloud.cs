@@ -52,7 +52,7 @@ public class AppCCloud {
 		public void OpenGamersView() {
 			foreach (int id in active) {
 				LeaderBoard board = GetLeaderBoard(id);
-				Debug.Log(board.Name + ": best " + board.Score + ", played " + PlayerPrefs.GetInt(Key(id, "PlayCount")) + " times");
+				Debug.Log(board.Name + ": best " + board.Score + ", play count " + PlayerPrefs.GetInt(Key(id, "PlayCount")));
 			}
 		}
 	}
