@@ -307,7 +307,7 @@ public class TargetGameManager : MonoBehaviour {
 						Sound.PlaySe("select2");
 
 						// ステージ名を決める
-						nextStageName = "Stage" + string.Format("{0,0:D3}", int.Parse(scene.Substring(5, 3)) + 1);
+						nextStageName = "STAGE" + string.Format("{0,0:D3}", int.Parse(scene.Substring(5, 3)) + 1);
 						
 						// 次のステージへ
 						SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel(nextStageName, 0.5f);

@@ -21,6 +21,20 @@ public class StageTests : Play {
 		Assert.Contains("text \"Failure...\"", Do("click 100 300", "wait 1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ClearSTAGE001"));
 	}
+
+	[Fact]
+	public void GoToNextStageLoadsTheNextStageButIsNotOfferedOnTheLast() {
+		PlayStage();
+		Do("click 400 332", "wait 1");
+		Assert.StartsWith("== STAGE002", Do("click 600 105", "wait 1"));
+		PlayerPrefs.SetInt("ClearSTAGE039", 1);
+		Program.Begin();
+		Do("click 208 300", "click 208 300", "wait 1", "click 580 58", "click 580 58", "wait 1");
+		string last = Do("click 400 332", "wait 1");
+		Assert.Contains("text \"STAGE040\"", last);
+		Assert.Contains("text \"CLEAR!!\"", last);
+		Assert.DoesNotContain("Next Stage", last);
+	}
 }
 
 public class DistanceTests : Play {
