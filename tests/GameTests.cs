@@ -48,7 +48,10 @@ public class DistanceTests : Play {
 		Assert.Contains("text \"HISCORE! : 24m\"", result);
 		PlayerPrefs.path = PlayerPrefs.path;
 		Program.Begin();
-		Assert.Contains("text \"HISCORE : 24m\"", Do("click 336 300", "click 336 300", "wait 1"));
+		Assert.Contains("text \"HISCORE : 24m\"", Do("click 336 300", "click 336 300", "wait 2"));
+		string shorter = Do("click 400 100", "wait 1");
+		Assert.Contains("text \"SCORE : 2m\"", shorter);
+		Assert.Contains("> LeaderBoard 1589: best 24", Do("click 600 237"));
 	}
 
 	[Fact]
@@ -73,6 +76,10 @@ public class EndlessTests : Play {
 		Assert.Contains("text \"GAME OVER\"", over);
 		Assert.Contains("text \"HISCORE! : 1\"", over);
 		Assert.Contains("> LeaderBoard 1572: best 1, play count 1", Do("click 600 237"));
+		string retry = Do("click 200 237", "wait 1");
+		Assert.StartsWith("== Endless", retry);
+		Assert.Contains("text \"HISCORE : 1\"", retry);
+		Assert.Contains("text \"SCORE : 0\"", retry);
 	}
 }
 

@@ -64,7 +64,8 @@ public class StageSelectTests : Play {
 		Assert.DoesNotContain("STAGE003", screen);
 		Assert.Single(screen.Split('\n'), l => l.StartsWith("mesh \"CLEAR\""));
 		Assert.StartsWith("== StageSelect", Do("click 400 542", "click 400 542", "wait 1"));
-		Assert.StartsWith("== STAGE002", Do("click 310 542", "click 310 542", "wait 1"));
+		Assert.StartsWith("== StageSelect", Do("click 220 542", "click 310 542", "wait 1"));
+		Assert.StartsWith("== STAGE002", Do("click 310 542", "wait 1"));
 	}
 
 	[Fact]

@@ -174,8 +174,8 @@ namespace UnityEngine {
 	// Position and angles only; a child's position follows its parent's, without turning with it.
 	public class Transform : Component {
 
-		public Vector3 localPosition;
-		public Vector3 eulerAngles;
+		internal Vector3 localPosition;
+		internal Vector3 eulerAngles;
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 

@@ -48,7 +48,8 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 	}
 
-	// Kept in a file, one key and value a line, so that they last from one start to the next.
+	// Kept in a file, one key and value a line, written at each change, so that they last from one
+	// start to the next.
 	public static class PlayerPrefs {
 
 		static string file;

@@ -26,7 +26,7 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public float this[int i] {
+		internal float this[int i] {
 			get { return i == 0 ? x : i == 1 ? y : z; }
 		}
 
