@@ -36,6 +36,11 @@ namespace UnityEngine {
 			Load(first);
 		}
 
+		// The objects of the scene that are neither destroyed nor inactive.
+		internal static IEnumerable<GameObject> Live() {
+			return objects.Where(o => !o.destroyed && o.activeInHierarchy);
+		}
+
 		// Keeps a prefab, with its children, out of the scene, as Unity keeps it among the assets.
 		public static GameObject Prefab(GameObject go) {
 			objects.RemoveAll(o => Under(o.transform, go.transform));

@@ -90,8 +90,7 @@ namespace UnityEngine {
 		}
 
 		public static Object FindObjectOfType(Type type) {
-			return Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy)
-				.SelectMany(o => o.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+			return Engine.Live().SelectMany(o => o.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		}
 	}
 
@@ -124,7 +123,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject FindWithTag(string tag) {
-			return Engine.objects.FirstOrDefault(o => !o.destroyed && o.activeInHierarchy && o.CompareTag(tag));
+			return Engine.Live().FirstOrDefault(o => o.CompareTag(tag));
 		}
 
 		// Awake is called at once while the object is in the scene.

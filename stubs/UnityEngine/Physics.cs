@@ -65,7 +65,7 @@ namespace UnityEngine {
 		internal static readonly HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
 		static BoxCollider[] Boxes() {
-			return Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider>()).Where(c => c != null && c.enabled).ToArray();
+			return Engine.Live().Select(o => o.GetComponent<BoxCollider>()).Where(c => c != null && c.enabled).ToArray();
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
@@ -83,7 +83,7 @@ namespace UnityEngine {
 
 		// One fixed step: each body falls and moves; a box that starts to meet another tells both.
 		internal static void Step() {
-			foreach (Rigidbody body in Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToArray()) {
+			foreach (Rigidbody body in Engine.Live().Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToArray()) {
 				body.velocity += new Vector3(0f, -gravity * Engine.step, 0f);
 				body.transform.position += body.velocity * Engine.step;
 				BoxCollider box = body.gameObject.GetComponent<BoxCollider>();
