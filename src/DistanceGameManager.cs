@@ -117,7 +117,7 @@ public class DistanceGameManager : MonoBehaviour
 				Sound.PlaySe("pi");
 			}
 		}
-		else if(this.isMenuOpen)
+		else if(this.isMenuOpen && !DistanceGameManager.isGameover)
 		{
 			// Stop the game if the player opened the menu.
 			Time.timeScale = 0.0f;
@@ -276,7 +276,7 @@ public class DistanceGameManager : MonoBehaviour
 				FadeManager.Instance.LoadLevel("Title", 0.5f);
 			}
 		}
-		else if(!this.isMenuOpen && DistanceGameManager.isGameover)
+		else if(DistanceGameManager.isGameover)
 		{
 			// Show the result.
 			// Size of the buttons.

@@ -103,7 +103,7 @@ public class EndlessGameManager : MonoBehaviour
                 Sound.PlaySe("pi");
             }
         }
-        else if (isMenuOpen)
+        else if (isMenuOpen && !isGameover)
         {
             Time.timeScale = 0;
         }
@@ -247,7 +247,7 @@ public class EndlessGameManager : MonoBehaviour
                 SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("Title", 0.5f);
             }
         }
-        else if (!isMenuOpen && isGameover)
+        else if (isGameover)
         {
             float buttonWidth = Screen.width / 3;
             float buttonHeight = Screen.height / 9;

@@ -50,7 +50,7 @@ public class TargetGameManager : MonoBehaviour {
 	void Update () {
 		
 		// メニューを開いたらscore更新を止める
-		if (isMenuOpen) {
+		if (isMenuOpen && !isGameover) {
 			
 			Time.timeScale = 0.0f;
 			
@@ -225,7 +225,7 @@ public class TargetGameManager : MonoBehaviour {
 			
 		}
 		// ゲーム終了時(メニューに関係なく)
-		else if (!isMenuOpen && isGameover) {
+		else if (isGameover) {
 			
 			// 画面サイズでボタンのサイズを決定
 			float w = Screen.width / 3;

@@ -23,6 +23,14 @@ public class StageTests : Play {
 	}
 
 	[Fact]
+	public void AHitAsTheMenuOpensStillShowsTheResultAndItsButtons() {
+		PlayStage();
+		Do("click 400 332", "wait 0.26");
+		Assert.Contains("text \"CLEAR!!\"", Do("click 750 560", "wait 0.1"));
+		Assert.StartsWith("== StageSelect", Do("click 600 237", "wait 1"));
+	}
+
+	[Fact]
 	public void GoToNextStageLoadsTheNextStageButIsNotOfferedOnTheLast() {
 		PlayStage();
 		Do("click 400 332", "wait 1");
@@ -61,9 +69,23 @@ public class DistanceTests : Play {
 		Assert.Contains("button \"Menu メニュー\"", Do("click 400 472"));
 		Assert.Contains("box FlyingDisc(Clone)", Do("click 100 300"));
 	}
+
+	[Fact]
+	public void ARoundThatEndsAsTheMenuOpensStillShowsTheResultAndItsButtons() {
+		Do("click 336 300", "click 336 300", "wait 1", "wait 1.2", "click 400 450", "wait 1.22");
+		Assert.Contains("text \"RESULT\"", Do("click 750 560", "wait 0.1"));
+		Assert.Contains("> Scene Distance loaded", Do("click 200 237", "wait 1"));
+	}
 }
 
 public class EndlessTests : Play {
+
+	[Fact]
+	public void AMissAsTheMenuOpensStillEndsTheGameWithItsButtons() {
+		Do("click 464 300", "click 464 300", "wait 1", "wait 3", "click 100 300", "wait 0.4");
+		Assert.Contains("text \"GAME OVER\"", Do("click 750 560", "wait 0.1"));
+		Assert.Contains("> Scene Endless loaded", Do("click 200 237", "wait 1"));
+	}
 
 	[Fact]
 	public void EachHitAddsOneAndAMissEndsTheGame() {
