@@ -6,6 +6,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
     private Texture2D blackTexture;
     private float fadeAlpha = 0;
     private bool isFading = false;
+    private bool isFadingOut = false;
 
     public void Awake()
     {
@@ -36,12 +37,18 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
 
     public void LoadLevel(string scene, float interval)
     {
+        /* 暗くしている途中なら、重ねてシーンを切り替えない */
+        if (isFadingOut)
+        {
+            return;
+        }
         StartCoroutine(TransScene(scene, interval));
     }
 
     private IEnumerator TransScene(string scene, float interval)
     {
         isFading = true;
+        isFadingOut = true;
         float time = 0;
         while (time <= interval)
         {
@@ -52,6 +59,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
         }
         /* シーン切替 */
         Application.LoadLevel(scene);
+        isFadingOut = false;
 
         time = 0;
         while (time <= interval)

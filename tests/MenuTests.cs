@@ -30,6 +30,15 @@ public class TitleTests : Play {
 	}
 
 	[Fact]
+	public void AClickAgainDuringTheFadeLoadsTheSceneOnceButTheNewSceneTakesClicksAtOnce() {
+		Do("click 336 300", "click 336 300");
+		Assert.Single(Do("click 336 300", "wait 1").Split('\n'), l => l == "> Scene Distance loaded");
+		Program.Begin();
+		Do("click 720 300", "click 720 300", "wait 0.5");
+		Assert.StartsWith("== Title", Do("click 400 130", "wait 1"));
+	}
+
+	[Fact]
 	public void OneFadeManagerLastsAcrossSceneChanges() {
 		FadeManager first = FadeManager.Instance;
 		Do("click 720 300", "click 720 300", "wait 1", "click 400 130", "wait 1");
