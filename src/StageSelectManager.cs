@@ -42,7 +42,7 @@ public class StageSelectManager : MonoBehaviour {
 			// ステージオブジェクトの実体を生成
 			GameObject stageObj = Instantiate(stage,
 			                                  new Vector3((i % 5) * 13, 0, (i / 5) * -10),
-			                                  				new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+			                                  				Quaternion.identity) as GameObject;
 			// ステージにステージ名を設定
 			stageObj.name = nextStageName;
 			

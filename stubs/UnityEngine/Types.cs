@@ -54,6 +54,10 @@ namespace UnityEngine {
 	// Nothing reads a rotation back, so none is kept.
 	public struct Quaternion {
 
+		public static Quaternion identity {
+			get { return new Quaternion(0f, 0f, 0f, 1f); }
+		}
+
 		public Quaternion(float x, float y, float z, float w) {
 		}
 	}
