@@ -199,8 +199,8 @@ public class EndlessGameManager : MonoBehaviour
             float buttonWidth = Screen.width / 8;
             float buttonHeight = Screen.height / 8;
 
-            GUIStyle style2 = GUI.skin.GetStyle("button");
-            style2.fontSize = (int)(buttonHeight / 3);
+            GUIStyle menuButtonStyle = GUI.skin.GetStyle("button");
+            menuButtonStyle.fontSize = (int)(buttonHeight / 3);
 
             if (GUI.Button(new Rect(Screen.width - buttonWidth, 0, buttonWidth, buttonHeight), "Menu\nメニュー"))
             {
@@ -213,8 +213,8 @@ public class EndlessGameManager : MonoBehaviour
             float buttonWidth = Screen.width / 3;
             float buttonHeight = Screen.height / 7;
 
-            GUIStyle style1 = GUI.skin.GetStyle("button");
-            style1.fontSize = (int)(buttonHeight / 3);
+            GUIStyle buttonStyle = GUI.skin.GetStyle("button");
+            buttonStyle.fontSize = (int)(buttonHeight / 3);
 
             int i = 0;
 
@@ -252,8 +252,8 @@ public class EndlessGameManager : MonoBehaviour
             float buttonWidth = Screen.width / 3;
             float buttonHeight = Screen.height / 9;
 
-            GUIStyle style = GUI.skin.GetStyle("button");
-            style.fontSize = (int)(buttonHeight / 3);
+            GUIStyle buttonStyle = GUI.skin.GetStyle("button");
+            buttonStyle.fontSize = (int)(buttonHeight / 3);
 
             int i = 4;
 
