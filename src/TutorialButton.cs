@@ -22,12 +22,12 @@ public class TutorialButton : MonoBehaviour {
 		origColor = guiTexture.color;
 		
 		// ボタンサイズを取得
-		Vector2 rect = new Vector2(Screen.width/8, Screen.height/10);
+		Vector2 buttonSize = new Vector2(Screen.width/8, Screen.height/10);
 		
 		// ボタンサイズを変える
 		guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x,
 		                                 guiTexture.pixelInset.y,
-		                                 rect.x, rect.y);
+		                                 buttonSize.x, buttonSize.y);
 		
 		// SEのロード
 		Sound.LoadSe("select1", "select1");
