@@ -40,16 +40,16 @@ public class StageSelecter : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0)) {
 			
 			// レイを生成した位置の情報
-			Ray raycast = Camera.main.ScreenPointToRay(Input.mousePosition);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			
 			// レイとぶつかったものの情報
-			RaycastHit hitObj = new RaycastHit();
+			RaycastHit hitInfo = new RaycastHit();
 			
-			// hitObjにレイとぶつかったものの情報が入る
-			if (Physics.Raycast(raycast, out hitObj)) {
+			// hitInfoにレイとぶつかったものの情報が入る
+			if (Physics.Raycast(ray, out hitInfo)) {
 
 				// レイが当たったオブジェクト
-				GameObject hitGameObject = hitObj.collider.gameObject;
+				GameObject hitGameObject = hitInfo.collider.gameObject;
 				
 				stageName = gameObject.name;
 				
